@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class BillTrigger : MonoBehaviour {
+
+	private Bill bill;
+
+	public void Awake(){
+		bill = GetComponentInParent<Bill> ();
+	}
+	public void OnTriggerEnter(Collider col){
+		// The Player tag is checked on the collider's parent, so the collider needs a parent.
+		if (col.gameObject.transform.parent.tag.Equals ("Player") && bill) {
+			bill.catchBill ();
+		}
+	}
+}
