@@ -1,0 +1,62 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The game's one scene, built as the engine would load it: objects, components and the settings
+/// the scene holds. It starts in the garage.
+/// </summary>
+public static class GameScene
+{
+    static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
+    {
+        return Host.Create(name, parent, new Vector3(x, y, z));
+    }
+
+    static GameObject Box(string name, GameObject parent, float x, float y, float z, float sx, float sy, float sz, bool trigger = false)
+    {
+        GameObject g = Obj(name, parent, x, y, z);
+        Collider c = g.AddComponent<MeshCollider>();
+        c.size = new Vector3(sx, sy, sz);
+        c.isTrigger = trigger;
+        return g;
+    }
+
+    public static void Build(string timeServerUrl)
+    {
+        Obj("GameScreen").AddComponent<BaseGameScreenController>().Set("section", GameSection.MAIN_MENU);
+        GameObject camera = Obj("Main Camera", null, 0, 2, -8);
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        GameObject car = BuildCar();
+        Obj("GameController").AddComponent<GameController>().Set("player", car);
+        Obj("PlayerSelector").AddComponent<CurrentPlayerSelector>().Set("selected", car.GetComponent<SelectedPlayerOrder>());
+    }
+
+    static GameObject BuildCar()
+    {
+        GameObject car = Obj("car");
+        car.tag = "Player";
+        car.AddComponent<Rigidbody>();
+        car.AddComponent<SelectedPlayerOrder>();
+        car.AddComponent<Drivetrain>();
+        car.AddComponent<StopCarController>();
+        car.AddComponent<MobileCarController>();
+        car.AddComponent<CarDynamics>();
+        car.AddComponent<SoundController>();
+        car.AddComponent<StopCarControllerInitializer>();
+        car.AddComponent<PlayerCar>().Set("cityCubeMap", new Cubemap { name = "city" }).Set("garageCubeMap", new Cubemap { name = "garage" });
+        Box("Collider", car, 0, 0.75f, 0, 2, 1.5f, 4.5f);
+        Box("Body", car, 0, 0.75f, 0, 2, 1.5f, 4.5f);
+        GameObject body = Obj("Body", Obj("Prefab", car));
+        body.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = "paint", color = new Color(0.8f, 0.1f, 0.1f) };
+        string[] lights = { "FrontLightL", "FrontLightR", "BackLightL", "BackLightR" };
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject light = Obj(lights[i], car, i % 2 == 0 ? -0.7f : 0.7f, 0.6f, i < 2 ? 2.2f : -2.2f);
+            light.AddComponent<Light>();
+            light.AddComponent<CarLight>().Set("type", i < 2 ? LightType.FRONT : LightType.BACK);
+        }
+        foreach (string w in new[] { "WheelFL", "WheelFR", "WheelRL", "WheelRR" }) Obj(w, car).AddComponent<Wheel>();
+        return car;
+    }
+}

@@ -1,0 +1,6 @@
+public enum ControlType
+{
+	BUTTONS,
+	TILT,
+	STEERING_WHEEL
+}

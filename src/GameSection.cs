@@ -1,0 +1,6 @@
+public enum GameSection
+{
+	NONE,
+	MAIN_MENU,
+	GAME
+}

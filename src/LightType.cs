@@ -1,0 +1,7 @@
+public enum LightType
+{
+	FRONT,
+	BACK,
+	MENU,
+	GAME
+}

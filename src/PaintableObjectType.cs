@@ -1,0 +1,5 @@
+public enum PaintableObjectType
+{
+	CAR_CHASIS,
+	CAR_DECAL
+}

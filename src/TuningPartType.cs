@@ -1,0 +1,7 @@
+public enum TuningPartType
+{
+	Spoiler,
+	Mask,
+	Roof,
+	all
+}
