@@ -21,6 +21,20 @@ public static class GameScene
         return g;
     }
 
+    static GameObject Button<T>(string name, GameObject parent) where T : Component
+    {
+        GameObject g = Obj(name, parent);
+        g.AddComponent<Image>();
+        g.AddComponent<UnityEngine.UI.Button>();
+        g.AddComponent<T>();
+        return g;
+    }
+
+    static T Window<T>(string name, GameObject parent) where T : UIBaseWindow
+    {
+        return Obj(name, parent).AddComponent<T>();
+    }
+
     public static void Build(string timeServerUrl)
     {
         Obj("GameScreen").AddComponent<BaseGameScreenController>().Set("section", GameSection.MAIN_MENU);
@@ -30,6 +44,33 @@ public static class GameScene
         GameObject car = BuildCar();
         Obj("GameController").AddComponent<GameController>().Set("player", car);
         Obj("PlayerSelector").AddComponent<CurrentPlayerSelector>().Set("selected", car.GetComponent<SelectedPlayerOrder>());
+        GameObject garage = Obj("GarageUI");
+        Obj("GarageManager").AddComponent<GarageManager>();
+        Button<BtnExitGarage>("exit_garage", garage);
+        BuildSettings(garage);
+    }
+
+    static void BuildSettings(GameObject garage)
+    {
+        SettingsWin win = Window<SettingsWin>("settings_window", garage);
+        Button<UIButtonOpenWin>("open_settings", garage).GetComponent<UIButtonOpenWin>().Set("windowsToOpen", new[] { win });
+        Button<UIButtonOpenWin>("close_settings", win.gameObject).GetComponent<UIButtonOpenWin>().Set("windowsToClose", new[] { win });
+        string[] controls = { "control_buttons", "control_tilt", "control_wheel" };
+        for (int i = 0; i < controls.Length; i++)
+            Button<BtnSetControl>(controls[i], win.gameObject).GetComponent<BtnSetControl>().Set("win", win).Set("control", i)
+                .Set("selected", Selected(controls[i]));
+        string[] units = { "unit_kmh", "unit_mph" };
+        for (int i = 0; i < units.Length; i++)
+            Button<BtnSetSpeedUnit>(units[i], win.gameObject).GetComponent<BtnSetSpeedUnit>().Set("win", win).Set("unit", i)
+                .Set("selected", Selected(units[i]));
+    }
+
+    // The "selected" mark of a settings button, hidden until the button is chosen.
+    static Image Selected(string button)
+    {
+        Image image = Obj("selected", Host.Find(button)).AddComponent<Image>();
+        image.color = new Color(1, 1, 1, 0);
+        return image;
     }
 
     static GameObject BuildCar()

@@ -6,7 +6,7 @@ using System.Linq;
 using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
 
-public abstract class CarController : MonoBehaviour
+public abstract class CarController : MonoBehaviour, IShown
 {
     public float throttleInput, brakeInput, steerInput, handbrakeInput, clutchInput;
     public bool startEngineInput;
@@ -26,6 +26,8 @@ public abstract class CarController : MonoBehaviour
         throttle = throttleInput;
         brake = brakeInput;
     }
+
+    public string Shown { get { return enabled ? GetType().Name + " throttle input " + throttleInput : null; } }
 
     protected abstract void GetInput(out float throttleInput, out float brakeInput, out float steerInput,
         out float handbrakeInput, out float clutchInput, out bool startEngineInput, out int targetGear);
@@ -49,12 +51,13 @@ public class MobileCarController : CarController
     }
 }
 
-public class Drivetrain : MonoBehaviour
+public class Drivetrain : MonoBehaviour, IShown
 {
     public float velo;
     public int gear;
     public bool automatic = true, shifter, stopForced;
     public CarController carController;
+    public string Shown { get { return "gear " + gear + (automatic ? " automatic" : ""); } }
 
     void FixedUpdate()
     {
