@@ -48,6 +48,30 @@ public static class GameScene
         Obj("GarageManager").AddComponent<GarageManager>();
         Button<BtnExitGarage>("exit_garage", garage);
         BuildSettings(garage);
+        BuildBills(timeServerUrl);
+    }
+
+    static void BuildBills(string timeServerUrl)
+    {
+        GameObject sound = Obj("SoundManager");
+        sound.AddComponent<AudioSource>();
+        sound.AddComponent<BaseSoundManager>().Set("clips", new[] { new AudioClip { name = "bsi_000111" } });
+        GameObject hud = Obj("HUD");
+        Text money = Obj("money", hud).AddComponent<Text>();
+        UIBaseWindow popup = Window<UIBaseWindow>("bill_caught_popup", hud);
+        Text amount = Obj("amount", popup.gameObject).AddComponent<Text>();
+        GameUIManager manager = hud.AddComponent<GameUIManager>().Set("moneyText", money).Set("billCaughtPopup", popup).Set("billCaughtText", amount);
+        Obj("UIController").AddComponent<UIController>().Set("manager", manager);
+        GameObject spawner = Obj("BillsSpawner");
+        int[] quantities = { 100, 200, 500 };
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject bill = Obj("bill_" + (i + 1), spawner, 20, 0.5f, 50 + 30 * i);
+            bill.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = "bill", color = Color.green };
+            bill.AddComponent<Bill>().Set("id", bill.name).Set("quantity", quantities[i]);
+            Box("trigger", bill, 0, 0, 0, 1, 1, 1, true).AddComponent<BillTrigger>();
+        }
+        spawner.AddComponent<BillsSpawner>().Set("serverURL", timeServerUrl);
     }
 
     static void BuildSettings(GameObject garage)

@@ -50,8 +50,7 @@ public class BillsSpawner : Singleton<BillsSpawner>
     }
 
     /// <summary>
-    /// Advances the clock by whole seconds; any fraction past one second in a frame is lost, so the
-    /// clock slowly falls behind.
+    /// Advances the clock by whole seconds; the fraction past one second is kept for the next.
     /// </summary>
     private void Update()
     {
@@ -59,7 +58,7 @@ public class BillsSpawner : Singleton<BillsSpawner>
         if (t >= 1)
         {
             timer = timer.AddSeconds(1);
-            t = 0;
+            t -= 1;
         }
     }
 
@@ -192,9 +191,8 @@ public class BillsSpawner : Singleton<BillsSpawner>
             // written by firstSpawn.
             lastSpawnTime = DateTime.ParseExact(lastSpawnString, FMT, CultureInfo.InvariantCulture);
             TimeSpan timeSpan = timer - lastSpawnTime;
-            // The absolute value means a clock earlier than the saved time also counts, e.g. -9.5
-            // hours gives 9, which is over 8.
-            int hoursStarted = (int)Math.Abs(timeSpan.TotalHours);
+            // Signed, so a clock earlier than the saved time never counts as hours passed.
+            int hoursStarted = (int)timeSpan.TotalHours;
             GTDebug.log("Last spawn was " + hoursStarted + " hours ago.");
             spawnAll = hoursStarted >= hoursForNextSpawn;
         }

@@ -14,7 +14,7 @@ public class GameUIManager : UIBaseManager
 	[SerializeField]
 	Text billCaughtText;
 	[SerializeField]
-	float countTime = 1f;
+	float countTime = 0.5f;
 
 	void Start ()
 	{
