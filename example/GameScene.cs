@@ -41,6 +41,7 @@ public static class GameScene
         GameObject camera = Obj("Main Camera", null, 0, 2, -8);
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
+        camera.AddComponent<AmplifyMotionEffect>().enabled = false;
         GameObject car = BuildCar();
         Obj("GameController").AddComponent<GameController>().Set("player", car);
         Obj("PlayerSelector").AddComponent<CurrentPlayerSelector>().Set("selected", car.GetComponent<SelectedPlayerOrder>());
@@ -49,6 +50,26 @@ public static class GameScene
         Button<BtnExitGarage>("exit_garage", garage);
         BuildSettings(garage);
         BuildBills(timeServerUrl);
+        BuildNitro(car);
+    }
+
+    static void BuildNitro(GameObject car)
+    {
+        GameObject emitters = Obj("NitroEmitter", car, 0, 0.4f, -2.4f);
+        emitters.AddComponent<NitroParticleEmitter>();
+        Obj("FlameL", emitters, -0.4f).AddComponent<EllipsoidParticleEmitter>();
+        Obj("FlameR", emitters, 0.4f).AddComponent<EllipsoidParticleEmitter>();
+        car.AddComponent<Nitro>();
+        car.AddComponent<CarSpeedTuning>().Set("speedFactor", 5);
+        car.AddComponent<CustomCameraYawAngle>().Set("customCarDistance", 6);
+        Obj("ChaseCamera").AddComponent<CarCamerasController>();
+        GameObject hud = Host.Find("HUD");
+        GameObject gauge = Obj("nitro_gauge", hud);
+        gauge.AddComponent<Slider>();
+        gauge.AddComponent<NitroSlider>();
+        NitroWin win = Window<NitroWin>("nitro_window", hud).Set("slider", Obj("tank", Host.Find("nitro_window")).AddComponent<Slider>());
+        GameObject nitro = Obj("nitro", win.gameObject);
+        nitro.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(win.activateNitro);
     }
 
     static void BuildBills(string timeServerUrl)

@@ -126,9 +126,9 @@ public class CarSpeedTuning : MonoBehaviour
             // is held.
             if (carBody.velocity.magnitude > 0 && !carController.reverse && carController.accelKey)
             {
-                // The push is along world +Z whatever the car's heading. With speedFactor 5 and a
-                // fixed step of 0.02, each step adds 0.1.
-                carBody.velocity += Vector3.forward * Time.fixedDeltaTime * speedFactor;
+                // The push is along the car's own forward. With speedFactor 5 and a fixed step of
+                // 0.02, each step adds 0.1.
+                carBody.velocity += carBody.transform.forward * Time.fixedDeltaTime * speedFactor;
             }
         }
     }

@@ -95,9 +95,9 @@ public class Nitro : MonoBehaviour
 				// Full coefficient while above the burst mark, then scaled by
 				// withOutBurstCoefPercentValue. Example: 150 drops to 60 after the burst.
 				float valueToApply = nitroCoiffeciency * (NitroLeft >= burstPercentValue ? 1 : withOutBurstCoefPercentValue);
-				// VelocityChange ignores mass and is applied every Update, so the boost depends on
-				// frame rate.
-				GetComponent<Rigidbody> ().AddForce (GetComponent<Rigidbody> ().transform.forward * valueToApply * Mathf.Clamp01 (nitroBalance),ForceMode.VelocityChange);
+				// VelocityChange ignores mass; scaled by the frame's time, so the boost does not
+				// depend on frame rate.
+				GetComponent<Rigidbody> ().AddForce (GetComponent<Rigidbody> ().transform.forward * valueToApply * Mathf.Clamp01 (nitroBalance) * Time.deltaTime,ForceMode.VelocityChange);
 				// Drain per second is twice the clamped balance: 1.3 units/s at 0.65, so a 4.5
 				// tank lasts about 3.5 s. NitroLeft can go slightly below zero, and the next frame
 				// then ends the boost.
