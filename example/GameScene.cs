@@ -51,6 +51,40 @@ public static class GameScene
         BuildSettings(garage);
         BuildBills(timeServerUrl);
         BuildNitro(car);
+        BuildCityObjects();
+    }
+
+    /// <summary>What the scene does once loaded: the checkpoint items are placed on the ground.</summary>
+    public static void Start()
+    {
+        foreach (CheckPointItem item in Object.FindObjectsOfType<CheckPointItem>()) item.AlignToTerrain();
+    }
+
+    static void BuildCityObjects()
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject cone = Box("cone_" + (i + 1), null, -6, 0.5f, i < 2 ? 40 + 5 * i : 400, 0.5f, 1, 0.5f);
+            cone.AddComponent<MeshRenderer>();
+            cone.AddComponent<Rigidbody>();
+            cone.AddComponent<RepositionableObject>().Set("tags", new[] { "Player" });
+            cone.AddComponent<RandomMeshColor>();
+        }
+        Obj("InteractiveObjects").AddComponent<InteractiveObjectsManager>();
+        GameObject barriers = Box("barrier_trigger", null, 0, 1, 150, 20, 2, 1, true);
+        GameObject[] both = { Box("barrier_1", barriers, -4, 0, 2, 4, 2, 0.5f), Box("barrier_2", barriers, 4, 0, 2, 4, 2, 0.5f) };
+        foreach (GameObject b in both) b.AddComponent<MeshRenderer>();
+        barriers.AddComponent<HiddenBarrierGroup>().Set("barrierToHidden", both);
+        Box("ground", null, 30, -0.5f, 0, 10, 1, 10);
+        Obj("checkpoint_1", null, 29, 5, 0).AddComponent<CheckPointItem>();
+        Obj("checkpoint_2", null, 31, 5, 2).AddComponent<CheckPointItem>();
+        GameObject prefabs = Obj("Prefabs");
+        prefabs.SetActive(false);
+        GameObject bullet = Obj("Bullet", prefabs);
+        bullet.AddComponent<MeshRenderer>();
+        GameObject turret = Obj("turret", null, -5, 0, 12);
+        turret.AddComponent<MeshRenderer>();
+        turret.AddComponent<Turret>().Set("bulletPrefab", bullet.AddComponent<Bullet>()).Set("gun", Obj("gun", turret, 0, 0.5f, 1).transform);
     }
 
     static void BuildNitro(GameObject car)

@@ -19,6 +19,7 @@ public static class Program
         Host.BeginScene();
         GameScene.Build(url);
         Host.EndScene();
+        GameScene.Start();
 
         var commands = new BlockingCollection<string>();
         new Thread(() =>

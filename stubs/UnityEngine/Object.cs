@@ -180,7 +180,7 @@ namespace UnityEngine
     {
         internal Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
-        internal bool movedByHost;
+        internal bool movedByHost;  // moved after the scene loaded: `show` gives its place
         public Vector3 localPosition = Vector3.zero;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
@@ -205,13 +205,21 @@ namespace UnityEngine
         public Vector3 position
         {
             get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
-            set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+            set
+            {
+                localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value);
+                movedByHost |= !Host.Loading;
+            }
         }
 
         public Quaternion rotation
         {
             get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
-            set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+            set
+            {
+                localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
+                movedByHost |= !Host.Loading;
+            }
         }
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
