@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -52,6 +53,67 @@ public static class GameScene
         BuildBills(timeServerUrl);
         BuildNitro(car);
         BuildCityObjects();
+        BuildPaint(garage, camera, car);
+    }
+
+    static GameObject Catalog(string name, GameObject parent, Color color, bool inDecal = false)
+    {
+        GameObject b = Button<BtnCatalogColor>(name, parent);
+        b.GetComponent<Image>().color = color;
+        b.GetComponent<BtnCatalogColor>().IsInDecal = inDecal;
+        return b;
+    }
+
+    static void BuildPaint(GameObject garage, GameObject camera, GameObject car)
+    {
+        string[] views = { "main", "decal", "paint", "spoiler", "mask", "roof" };
+        Vector3[] places = { new Vector3(0, 2, -8), new Vector3(5, 2, 0), new Vector3(-5, 3, -5), new Vector3(0, 2, -6), new Vector3(0, 1.5f, 6), new Vector3(0, 5, -2) };
+        var points = new Transform[6];
+        for (int i = 0; i < 6; i++)
+        {
+            points[i] = Obj("view_" + views[i], null, places[i].x, places[i].y, places[i].z).transform;
+            points[i].rotation = Quaternion.LookRotation(car.transform.position - places[i]);
+        }
+        camera.AddComponent<CameraSlerpHelper>();
+        camera.AddComponent<CameraSmoothOrbit>().Set("target", car.transform);
+        camera.AddComponent<PinchToZoom>().Set("zoomCamera", camera.GetComponent<Camera>());
+        CameraManager cameras = camera.AddComponent<CameraManager>().Set("mainCamera", camera.GetComponent<Camera>())
+            .Set("transformInMainWindows", points[0]).Set("transformInDecalWindows", points[1]).Set("paintTransform", points[2])
+            .Set("spoilerTransform", points[3]).Set("maskTransform", points[4]).Set("roofTransform", points[5])
+            .Set("cso", camera.GetComponent<CameraSmoothOrbit>()).Set("pinchCamera", camera.GetComponent<PinchToZoom>());
+
+        CarPaintWin paint = Window<CarPaintWin>("paint_window", garage);
+        HSVPicker picker = Obj("picker", paint.gameObject).AddComponent<HSVPicker>();
+        paint.Set("picker", picker).Set("disabledPickerPnl", Obj("picker_disabled", paint.gameObject).AddComponent<UnityEngine.UI.Button>())
+            .Set("disabledColorCatalogPnl", Obj("catalog_disabled", paint.gameObject).AddComponent<UnityEngine.UI.Button>());
+        Catalog("catalog_blue", paint.gameObject, new Color(0.1f, 0.2f, 0.9f));
+        Catalog("catalog_white", paint.gameObject, Color.white);
+        Catalog("catalog_yellow", paint.gameObject, Color.yellow);
+        Button<BtnPaintCar>("paint", paint.gameObject);
+        UIBaseWindow painted = Window<UIBaseWindow>("painted_popup", garage);
+        UIBaseWindow poor = Window<UIBaseWindow>("not_enough_money_popup", garage);
+        Button<UIButtonOpenWin>("close_paint", paint.gameObject).GetComponent<UIButtonOpenWin>().Set("windowsToClose", new UIBaseWindow[] { paint, painted, poor });
+        paint.ChangeIpBB.CloseWindows.Add(paint);
+
+        CarVynilWin decal = Window<CarVynilWin>("decal_window", garage);
+        HSVPicker decalPicker = Obj("decal_picker", decal.gameObject).AddComponent<HSVPicker>();
+        Catalog("decal_black", decal.gameObject, Color.black, true);
+        Catalog("decal_cyan", decal.gameObject, Color.cyan, true);
+        Image crossHair = Obj("crosshair", garage).AddComponent<Image>();
+        GameObject managers = Obj("PaintManagers");
+        UICarPaintManager ui = managers.AddComponent<UICarPaintManager>().Set("carPaintWin", paint).Set("carDecalWin", decal)
+            .Set("carPaintedPopup", painted).Set("notEnoughMoneyPopup", poor);
+        managers.AddComponent<CarPaintManager>().Set("uiCarPaintManager", ui);
+        UICarVynilManager vynil = managers.AddComponent<UICarVynilManager>().Set("picker", decalPicker).Set("cameraManager", cameras).Set("decalWin", decal);
+        managers.AddComponent<VynilManager>().Set("uiCarVynilManager", vynil).Set("painter", managers.AddComponent<Painter>().Set("crossHair", crossHair));
+
+        GameObject open = Button<UIBaseButton>("open_paint", garage);
+        open.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(ui.switchToPaintCarChasis);
+        Button<UIBaseButton>("decals", paint.gameObject).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(ui.switchToPaintCarDecals);
+        Button<UIBaseButton>("factory_colour", paint.gameObject).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(ui.restoreToFactoryColor);
+        Button<UIBaseButton>("back_to_paint", decal.gameObject).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(ui.switchToPaintCarChasis);
+        Button<UIButtonOpenWin>("close_decals", decal.gameObject).GetComponent<UIButtonOpenWin>().Set("windowsToClose", new[] { decal });
+        cameras.Set("btnsToDisabledWheSlerp", new[] { open, Host.Find("paint"), Host.Find("decals") }.Select(b => b.GetComponent<UnityEngine.UI.Button>()));
     }
 
     /// <summary>What the scene does once loaded: the checkpoint items are placed on the ground.</summary>
@@ -169,6 +231,8 @@ public static class GameScene
         Box("Body", car, 0, 0.75f, 0, 2, 1.5f, 4.5f);
         GameObject body = Obj("Body", Obj("Prefab", car));
         body.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = "paint", color = new Color(0.8f, 0.1f, 0.1f) };
+        body.AddComponent<PaintableObject>().Set("type", PaintableObjectType.CAR_CHASIS);
+        body.AddComponent<SkinnableObject>();
         string[] lights = { "FrontLightL", "FrontLightR", "BackLightL", "BackLightR" };
         for (int i = 0; i < 4; i++)
         {

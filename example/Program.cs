@@ -38,10 +38,17 @@ public static class Program
             if (commands.IsCompleted && clock.Elapsed.TotalSeconds >= waitUntil) break;
             double now = clock.Elapsed.TotalSeconds;
             if (now < nextFrame) { Thread.Sleep(TimeSpan.FromSeconds(Math.Min(nextFrame - now, 0.02))); continue; }
+            if (dragFrame < DragFrames) Input.SetMousePosition(dragFrom.x + (dragTo.x - dragFrom.x) * (dragFrame + 1) / DragFrames, dragFrom.y + (dragTo.y - dragFrom.y) * (dragFrame + 1) / DragFrames);
             Host.Step();
+            if (++dragFrame == DragFrames) Input.HoldButton(false);
             nextFrame += Time.fixedDeltaTime;
         }
     }
+
+    // A drag: the button held while the pointer moves over DragFrames frames.
+    const int DragFrames = 10;
+    static int dragFrame = DragFrames;
+    static Vector3 dragFrom, dragTo;
 
     static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
@@ -67,6 +74,12 @@ public static class Program
             case "axis": CrossPlatformInputManager.SetAxis(w[1], F(w[2])); return 0;
             case "mouse": Input.SetMousePosition(F(w[1]), F(w[2])); return 0;
             case "click": Input.Click(); return 0;
+            case "drag":
+                dragFrom = Input.mousePosition;
+                dragTo = new Vector3(F(w[1]), F(w[2]), 0);
+                dragFrame = -1;
+                Input.HoldButton(true);
+                return (DragFrames + 1) * Time.fixedDeltaTime;
             case "key": if (w[1] == "back") Input.PressBack(); return 0;
             default: Console.WriteLine("(unknown command: " + line + ")"); return 0;
         }

@@ -8,7 +8,7 @@ public class BtnCatalogColor : UIBaseButton
 	protected override void doPress ()
 	{
 		base.doPress ();
-		if (button && button.image && !IsInDecal) {
+		if (button && button.image && !IsInDecal && !IsInTuning) {
 			Singleton<CarPaintManager> .Instance.UiCarPaintManager.previewColorAndSelectFromButtonCatalogColor (button.image.color);
 		}
 
@@ -16,8 +16,7 @@ public class BtnCatalogColor : UIBaseButton
 			Singleton<VynilManager> .Instance.UICarVynilManager.Picker.AssignColor(button.image.color, false);
 		}
 
-		// IsInTuning is checked on its own, so a tuning button with IsInDecal false also previews
-		// the color on the car paint.
+		// Only paint buttons preview on the car paint; a tuning button colours the current part.
 		if (button && button.image && IsInTuning) {
 			Singleton<TuningManager> .Instance.UiManager.Picker.AssignColor(button.image.color, false);
 		}
