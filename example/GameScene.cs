@@ -43,10 +43,13 @@ public static class GameScene
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         camera.AddComponent<AmplifyMotionEffect>().enabled = false;
+        // The tuning window comes before the car: its first close runs before the car gathers its lights.
+        GameObject garage = Obj("GarageUI");
+        TuningManager tuning = BuildTuning(garage);
         GameObject car = BuildCar();
+        BuildParts(car, tuning);
         Obj("GameController").AddComponent<GameController>().Set("player", car);
         Obj("PlayerSelector").AddComponent<CurrentPlayerSelector>().Set("selected", car.GetComponent<SelectedPlayerOrder>());
-        GameObject garage = Obj("GarageUI");
         Obj("GarageManager").AddComponent<GarageManager>();
         Button<BtnExitGarage>("exit_garage", garage);
         BuildSettings(garage);
@@ -54,6 +57,78 @@ public static class GameScene
         BuildNitro(car);
         BuildCityObjects();
         BuildPaint(garage, camera, car);
+    }
+
+    static GameObject Handler(string name, GameObject parent, UnityEngine.Events.UnityAction handler)
+    {
+        GameObject b = Button<UIBaseButton>(name, parent);
+        b.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(handler);
+        return b;
+    }
+
+    static TuningManager BuildTuning(GameObject garage)
+    {
+        // The window's buttons wake before the window, whose first close resets them.
+        GameObject panel = Obj("tuning_panel");
+        GameObject bar = Obj("types", panel);
+        string[] types = { "spoiler", "mask", "roof" };
+        for (int i = 0; i < 3; i++) Button<TuningPartsSelectByTypeButton>(types[i], bar).GetComponent<TuningPartsSelectByTypeButton>().Set("type", i);
+        foreach (string t in types)
+            Host.Find(t).GetComponent<TuningPartsSelectByTypeButton>().Set("btnThatChange", bar.GetComponentsInChildren<TuningPartsSelectByTypeButton>().Where(b => b.name != t));
+        GameObject prefabs = Obj("TuningPrefabs");
+        prefabs.SetActive(false);
+        GameObject thumb = Host.Create("thumb", prefabs, Vector3.zero, typeof(RectTransform), typeof(Image), typeof(UnityEngine.UI.Button), typeof(TuningPart), typeof(TuningPartButton));
+        Obj("applied", thumb).AddComponent<Image>();
+        Obj("unpaid", thumb).AddComponent<Image>();
+        GameObject scroll = Host.Create("scroll", panel, Vector3.zero, typeof(RectTransform));
+        UIBaseWindow scrollWin = scroll.AddComponent<UIBaseWindow>();
+        GameObject content = Host.Create("thumbs", scroll, Vector3.zero, typeof(RectTransform));
+        GameObject preview = Obj("preview", panel);
+        Text price = Obj("price", Obj("price_box", preview)).AddComponent<Text>();
+        Text total = Obj("total", panel).AddComponent<Text>();
+        Text partName = Obj("part_name", preview).AddComponent<Text>();
+        Image partImage = Obj("part_image", preview).AddComponent<Image>();
+        partImage.sprite = new Sprite();
+        UIBaseWindow pickerWin = Window<UIBaseWindow>("part_colour_window", panel);
+        HSVPicker picker = Obj("part_picker", pickerWin.gameObject).AddComponent<HSVPicker>();
+        Catalog("part_black", pickerWin.gameObject, Color.black).GetComponent<BtnCatalogColor>().IsInTuning = true;
+        Catalog("part_yellow", pickerWin.gameObject, Color.yellow).GetComponent<BtnCatalogColor>().IsInTuning = true;
+        string[] popups = { "free_popup", "purchased_popup", "tuning_money_popup", "pay_popup", "lose_parts_popup" };
+        UIBaseWindow[] windows = popups.Select(p => Window<UIBaseWindow>(p, garage)).ToArray();
+        GameObject managers = Obj("TuningManagers");
+        UITuningManager ui = managers.AddComponent<UITuningManager>().Set("pickerWin", pickerWin).Set("picker", picker).Set("thumbPrefab", thumb)
+            .Set("buttonsBar", bar).Set("scrollContent", content).Set("ScrollContentWindows", scrollWin).Set("currrentApplyPartViewContainer", preview)
+            .Set("previewPriceText", price).Set("previewTotalAmountText", total).Set("currentPartText", partName).Set("currentPartImage", partImage)
+            .Set("popupPartFreeAplies", windows[0]).Set("popupPartPurchasedAplies", windows[1]).Set("popupNotEnoughMoney", windows[2])
+            .Set("popupPay", windows[3]).Set("popupBackLossApliesPart", windows[4]);
+        TuningManager tuning = managers.AddComponent<TuningManager>().Set("uiManager", ui);
+        Handler("apply", preview, tuning.applyCurrentPart);
+        ui.Set("colorButton", Handler("part_colour", panel, ui.ShowPicker).GetComponent<UnityEngine.UI.Button>());
+        Button<TuningPayConfirm>("confirm", panel);
+        Button<TuningPayBtn>("pay_parts", panel);
+        GameObject back = Button<TuningBackBtn>("tuning_back", panel);
+        Button<TuningOnlyFreeBtn>("only_free", panel);
+        GameObject exit = Button<TuningExitBtn>("tuning_exit", panel);
+        TuningWin win = Window<TuningWin>("tuning_window", garage);
+        panel.transform.SetParent(win.transform, false);
+        Button<TuningOpenWinBtn>("open_tuning", garage).GetComponent<TuningOpenWinBtn>().Set("windowsToOpen", new[] { win });
+        back.GetComponent<TuningBackBtn>().Set("windowsToClose", new[] { win });
+        exit.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(win.close);
+        return tuning;
+    }
+
+    static void BuildParts(GameObject car, TuningManager tuning)
+    {
+        var parts = new (string code, TuningPartType type, float price, bool applied)[] {
+            ("spoiler_none", TuningPartType.Spoiler, 0, true), ("spoiler_wing", TuningPartType.Spoiler, 300, false),
+            ("mask_stock", TuningPartType.Mask, 0, true), ("mask_sport", TuningPartType.Mask, 200, false), ("roof_stock", TuningPartType.Roof, 0, true) };
+        foreach (var p in parts)
+        {
+            GameObject part = Obj(p.code, car);
+            part.AddComponent<TuningPart>().Set("thumb", new Sprite { name = p.code }).Set("type", p.type).Set("price", p.price)
+                .Set("code", p.code).Set("isApply", p.applied).Set("hasPurchase", p.price == 0);
+            Obj("mesh", part).AddComponent<MeshRenderer>();
+        }
     }
 
     static GameObject Catalog(string name, GameObject parent, Color color, bool inDecal = false)

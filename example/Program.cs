@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
@@ -63,6 +64,7 @@ public static class Program
             case "wait": return F(w[1]);
             case "show": Console.Write(Host.Show()); return 0;
             case "press":
+                target = Host.Objects.FirstOrDefault(g => g.name == w[1] && g.activeInHierarchy && g.GetComponent<UnityEngine.UI.Button>()) ?? target;
                 if (!Host.Press(target)) Console.WriteLine("(" + w[1] + " can't be pressed)");
                 return 0;
             case "move":

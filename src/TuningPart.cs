@@ -134,7 +134,7 @@ public class TuningPart : PurchasableItem {
 	/// <param name="value">Json util.</param>
 	public static explicit operator TuningPart(JsonUtil value) {
 		TuningPart part = new TuningPart();
-		part.Active = value.ToBoolean ("isApply");
+		part.Active = value.ToBoolean ("active");
 		part.isApply = value.ToBoolean ("isApply");		
 		part.Color = (Color)value.ToJSON ("color");
 		// Applied parts reload with their saved colour; unapplied ones fall back to the stored

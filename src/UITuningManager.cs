@@ -183,8 +183,11 @@ public class UITuningManager : UIBaseManager
     /// </summary>
     public void initialize()
     {
-        // Only the list is cleared; thumbs already parented under scrollContent are not destroyed
-        // here.
+        // The old thumbs go before the list is rebuilt.
+        foreach (GameObject thumb in this.thumbs)
+        {
+            Object.Destroy(thumb);
+        }
         this.thumbs.Clear();
         foreach (TuningPart tuningPart in Singleton<TuningManager>.Instance.TuningParts)
         {
