@@ -5,7 +5,7 @@ using Xunit;
 
 public class PaintTests
 {
-    static readonly Color Red = new Color(0.8f, 0.1f, 0.1f), Blue = new Color(0.1f, 0.2f, 0.9f);
+    public static readonly Color Red = new Color(0.8f, 0.1f, 0.1f), Blue = new Color(0.1f, 0.2f, 0.9f);
     static UICarPaintManager Ui;
     static CarPaintWin Paint;
     static CarVynilWin Decal;
@@ -14,7 +14,7 @@ public class PaintTests
 
     static T Win<T>(string name) where T : UIBaseWindow { return TestScene.Obj(name).AddComponent<T>(); }
 
-    static GameObject Btn<T>(string name, GameObject parent) where T : Component
+    public static GameObject Btn<T>(string name, GameObject parent) where T : Component
     {
         GameObject b = TestScene.Obj(name, parent);
         b.AddComponent<Image>();
@@ -24,7 +24,7 @@ public class PaintTests
     }
 
     /// <summary>The garage with the car, the camera's views, the paint and decal windows and their managers.</summary>
-    public static GameObject Garage(bool keepPrefs = false)
+    public static GameObject Garage(bool keepPrefs = false, System.Action more = null)
     {
         TestScene.Begin(GameSection.MAIN_MENU, keepPrefs);
         Car = TestScene.Car();
@@ -49,13 +49,14 @@ public class PaintTests
         UICarVynilManager vynil = managers.AddComponent<UICarVynilManager>().Set("cameraManager", Cameras).Set("decalWin", Decal);
         managers.AddComponent<VynilManager>().Set("uiCarVynilManager", vynil)
             .Set("painter", managers.AddComponent<Painter>().Set("crossHair", TestScene.Obj("crosshair").AddComponent<Image>()));
+        if (more != null) more();
         Host.EndScene();
         Host.Step(1.5f);
         return body;
     }
 
-    static Color BodyColor() { return Host.Find("car/Prefab/Body").GetComponent<MeshRenderer>().sharedMaterial.color; }
-    static bool Open(string window) { return Host.Find(window).GetComponent<UIBaseWindow>().IsOpen; }
+    public static Color BodyColor() { return Host.Find("car/Prefab/Body").GetComponent<MeshRenderer>().sharedMaterial.color; }
+    public static bool Open(string window) { return Host.Find(window).GetComponent<UIBaseWindow>().IsOpen; }
 
     static void OpenAndPreviewBlue()
     {
