@@ -9,6 +9,8 @@ public class GarageManager : MonoBehaviour
 	{
 		Transform car = Singleton<CurrentPlayerSelector>.Instance.Selected.transform;
 		Singleton<StopCarControllerInitializer>.Instance.enabledStopController (car.position, car.rotation);
+		// In the garage the car rests kinematic on its detailed body collider, as PlayerCar sets it.
+		car.GetComponent<PlayerCar> ().enablePerfectColliderDisableDriving ();
 	}
 
 	public void exitGarage ()

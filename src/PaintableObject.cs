@@ -34,7 +34,10 @@ public class PaintableObject : MonoBehaviour
 			return GetComponent<MeshRenderer> ().material.color;
 		}
 		set {
-			Color factory = FactoryColor;
+			// The factory colour is taken before the first paint covers it.
+			if (!hasFactoryColor) {
+				factoryColor = FactoryColor;
+			}
 			GetComponent<MeshRenderer> ().material.color = value;
 		}
 	}

@@ -74,7 +74,7 @@ public class GarageTests
         Assert.True(stop.enabled && stop.stop);
         Assert.False(car.GetComponent<MobileCarController>().enabled);
         Assert.Same(stop, car.GetComponent<Drivetrain>().carController);
-        Assert.True(car.GetComponent<SoundController>().paused);
+        Assert.True(car.GetComponent<SoundController>().paused && car.GetComponent<Rigidbody>().isKinematic);
         CrossPlatformInputManager.SetAxis("Throttle", 1);
         CrossPlatformInputManager.SetAxis("Brake", 1);
         car.GetComponent<Rigidbody>().velocity = car.transform.forward * 10;
