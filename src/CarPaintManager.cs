@@ -48,9 +48,14 @@ public class CarPaintManager : MonoBehaviour
 		paintableObjSelected = car.GetComponentsInChildren<PaintableObject> (true).FirstOrDefault (p => p.Type == PaintableObjectType.CAR_CHASIS);
 	}
 
+	string saveKey ()
+	{
+		return PP_CAR_PAINT + Singleton<CurrentPlayerSelector>.Instance.Selected.name;
+	}
+
 	Color savedColor ()
 	{
-		string saved = PlayerPrefs.GetString (PP_CAR_PAINT + Singleton<CurrentPlayerSelector>.Instance.Selected.name);
+		string saved = PlayerPrefs.GetString (saveKey ());
 		string[] c = saved.Split (';');
 		if (c.Length != 4) {
 			return PaintableObjSelected.FactoryColor;
@@ -98,6 +103,6 @@ public class CarPaintManager : MonoBehaviour
 	{
 		PaintableObjSelected.Color = colorToSave;
 		string color = string.Join (";", new[] { colorToSave.r, colorToSave.g, colorToSave.b, colorToSave.a }.Select (f => f.ToString ("R", CultureInfo.InvariantCulture)));
-		PlayerPrefs.SetString (PP_CAR_PAINT + Singleton<CurrentPlayerSelector>.Instance.Selected.name, color);
+		PlayerPrefs.SetString (saveKey (), color);
 	}
 }

@@ -20,9 +20,6 @@ public class JsonUtil
 	}
 
 	public JsonUtil this [string key] {
-		get {
-			return new JsonUtil (node [key]);
-		}
 		set {
 			node [key] = value == null ? null : value.node;
 		}
@@ -51,11 +48,6 @@ public class JsonUtil
 	public JsonUtil ToJSON (string key)
 	{
 		return new JsonUtil (node [key]);
-	}
-
-	public override string ToString ()
-	{
-		return node == null ? "null" : node.ToJsonString ();
 	}
 
 	public static implicit operator JsonUtil (bool value)

@@ -21,10 +21,7 @@ public class PaintableObject : MonoBehaviour
 	/// </summary>
 	public Color FactoryColor {
 		get {
-			if (!hasFactoryColor) {
-				factoryColor = GetComponent<MeshRenderer> ().material.color;
-				hasFactoryColor = true;
-			}
+			captureFactoryColor ();
 			return factoryColor;
 		}
 	}
@@ -35,10 +32,16 @@ public class PaintableObject : MonoBehaviour
 		}
 		set {
 			// The factory colour is taken before the first paint covers it.
-			if (!hasFactoryColor) {
-				factoryColor = FactoryColor;
-			}
+			captureFactoryColor ();
 			GetComponent<MeshRenderer> ().material.color = value;
+		}
+	}
+
+	void captureFactoryColor ()
+	{
+		if (!hasFactoryColor) {
+			factoryColor = GetComponent<MeshRenderer> ().material.color;
+			hasFactoryColor = true;
 		}
 	}
 }

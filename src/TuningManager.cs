@@ -72,7 +72,7 @@ public class TuningManager : MonoBehaviour
 		}
 	}
 
-	IEnumerable<TuningPart> unpaidParts ()
+	List<TuningPart> unpaidParts ()
 	{
 		return TuningParts.Where (p => p.IsApply && !p.HasPurchase && p.Price > 0).ToList ();
 	}
@@ -184,16 +184,16 @@ public class TuningManager : MonoBehaviour
 	public void saveAllParts (bool first, bool onlyFree)
 	{
 		TuningPart[] saved = savedParts ();
-		List<TuningPart> unpaid = unpaidParts ().ToList ();
+		List<TuningPart> unpaid = unpaidParts ();
 		foreach (TuningPart part in TuningParts.Where (p => p.IsApply && p.Price == 0)) {
 			part.HasPurchase = true;
 		}
 		List<JsonUtil> records = new List<JsonUtil> ();
 		foreach (TuningPart part in TuningParts) {
 			JsonUtil record = part;
-			TuningPart wasApplied = saved.FirstOrDefault (s => s.Code == part.Code);
+			TuningPart savedPart = saved.FirstOrDefault (s => s.Code == part.Code);
 			if (unpaid.Any (u => u.Type == part.Type)) {
-				bool keep = wasApplied != null ? wasApplied.IsApply : part.Price == 0 && !unpaid.Contains (part);
+				bool keep = savedPart != null ? savedPart.IsApply : part.Price == 0 && !unpaid.Contains (part);
 				record ["isApply"] = keep;
 				record ["active"] = keep;
 				if (onlyFree) {

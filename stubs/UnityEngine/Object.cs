@@ -180,7 +180,7 @@ namespace UnityEngine
     {
         internal Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
-        internal bool movedByHost;  // moved after the scene loaded: `show` gives its place
+        internal bool movedAfterLoad;  // `show` gives the place of what moved after the scene loaded
         public Vector3 localPosition = Vector3.zero;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
@@ -208,7 +208,7 @@ namespace UnityEngine
             set
             {
                 localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value);
-                movedByHost |= !Host.Loading;
+                movedAfterLoad |= !Host.Loading;
             }
         }
 
@@ -218,7 +218,7 @@ namespace UnityEngine
             set
             {
                 localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
-                movedByHost |= !Host.Loading;
+                movedAfterLoad |= !Host.Loading;
             }
         }
 
