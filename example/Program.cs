@@ -76,6 +76,7 @@ public static class Program
             case "axis": CrossPlatformInputManager.SetAxis(w[1], F(w[2])); return 0;
             case "mouse": Input.SetMousePosition(F(w[1]), F(w[2])); return 0;
             case "click": Input.Click(); return 0;
+            case "scroll": Input.SetAxis("Mouse ScrollWheel", F(w[1])); return 2 * Time.fixedDeltaTime;
             case "drag":
                 dragFrom = Input.mousePosition;
                 dragTo = new Vector3(F(w[1]), F(w[2]), 0);

@@ -18,6 +18,26 @@ public class GameUIManager : UIBaseManager
 
 	void Start ()
 	{
+		showTotalMoney (0);
+	}
+
+	public override void OnEnable ()
+	{
+		base.OnEnable ();
+		GameMoneyManager.moneySpent += showTotalMoney;
+	}
+
+	public override void OnDisable ()
+	{
+		base.OnDisable ();
+		GameMoneyManager.moneySpent -= showTotalMoney;
+	}
+
+	/// <summary>
+	/// The money text shows the balance, also after each purchase.
+	/// </summary>
+	void showTotalMoney (long spent)
+	{
 		if (moneyText) {
 			moneyText.text = Singleton<GameMoneyManager>.Instance.getTotalMoney ().ToString ();
 		}

@@ -1,7 +1,10 @@
+/// <summary>
+/// MENU and GAME are the lights a section shows: the garage the headlights, the city the back lights.
+/// </summary>
 public enum LightType
 {
 	FRONT,
 	BACK,
-	MENU,
-	GAME
+	MENU = FRONT,
+	GAME = BACK
 }

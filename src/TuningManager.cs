@@ -99,9 +99,13 @@ public class TuningManager : MonoBehaviour
 
 	/// <summary>
 	/// The saved state goes onto the car's parts, previews are dropped and the thumbs rebuilt.
+	/// With nothing saved yet, the parts as they stand are saved first.
 	/// </summary>
 	public void initialize ()
 	{
+		if (savedParts ().Length == 0) {
+			saveAllParts (true, false);
+		}
 		foreach (TuningPart saved in savedParts ()) {
 			TuningPart part = obtainPartInfo (saved.Code);
 			if (part) {

@@ -35,8 +35,10 @@ public class TuningWin : UIBaseWindow
 		Singleton<CameraManager>.Instance.swichtToMain = true;
 		base.doSomeThingWhenClose();
 		showLigth(true, false);
-		// Restores the zoom captured on the first open.
-		Singleton<CameraManager>.Instance.PinchCamera.MinZoom = oriZoom;
+		// Restores the zoom captured on the first open; a close before any open leaves it alone.
+		if (oriZoom != 0) {
+			Singleton<CameraManager>.Instance.PinchCamera.MinZoom = oriZoom;
+		}
 	}
 
 	/// <summary>

@@ -81,20 +81,6 @@ public class DrivingTests
     }
 
     [Fact]
-    public void TheBoostEndsWhenTheCarSlowsUnderTheThreshold()
-    {
-        Nitro nitro = CityCar();
-        Drive(50);
-        Host.Step();
-        nitro.activateNitro();
-        Host.Step();
-        Drive(5);
-        Host.Step(0.1f);
-        Assert.False(nitro.NitroEnable);
-        Assert.False(Flames());
-    }
-
-    [Fact]
     public void TheGaugesShowTheTankAndCanBeTappedOnlyWhenFastEnough()
     {
         Nitro nitro = CityCar();

@@ -35,7 +35,7 @@ public class PaintTests
         GameObject cam = Camera.main.gameObject;
         cam.AddComponent<CameraSlerpHelper>();
         Cameras = cam.AddComponent<CameraManager>().Set("mainCamera", Camera.main).Set("btnsToDisabledWheSlerp", new[] { TestScene.Obj("locked").AddComponent<Button>() })
-            .Set("cso", cam.AddComponent<CameraSmoothOrbit>().Set("target", Car.transform)).Set("pinchCamera", cam.AddComponent<PinchToZoom>());
+            .Set("cso", cam.AddComponent<CameraSmoothOrbit>().Set("target", Car.transform)).Set("pinchCamera", cam.AddComponent<PinchToZoom>().Set("zoomCamera", Camera.main));
         foreach (string view in new[] { "transformInMainWindows", "transformInDecalWindows", "paintTransform", "spoilerTransform", "maskTransform", "roofTransform" })
             Cameras.Set(view, TestScene.Obj(view, null, view.Length, 2, -5).transform);
         Paint = Win<CarPaintWin>("paint").Set("picker", TestScene.Obj("picker").AddComponent<HSVPicker>());
@@ -49,6 +49,7 @@ public class PaintTests
         UICarVynilManager vynil = managers.AddComponent<UICarVynilManager>().Set("cameraManager", Cameras).Set("decalWin", Decal);
         managers.AddComponent<VynilManager>().Set("uiCarVynilManager", vynil)
             .Set("painter", managers.AddComponent<Painter>().Set("crossHair", TestScene.Obj("crosshair").AddComponent<Image>()));
+        TestScene.Obj("HUD").AddComponent<GameUIManager>().Set("moneyText", TestScene.Obj("money").AddComponent<Text>());
         if (more != null) more();
         Host.EndScene();
         Host.Step(1.5f);
@@ -81,6 +82,7 @@ public class PaintTests
         Host.Press(Host.Find("pay"));
         Assert.True(Open("painted"));
         Assert.Equal(100, Singleton<GameMoneyManager>.Instance.getTotalMoney());
+        Assert.Equal("100", Host.Find("money").GetComponent<Text>().text);
         Paint.close();
         Assert.Equal(Blue, BodyColor());
         Garage(keepPrefs: true);

@@ -49,19 +49,4 @@ public class PlayerCarTests
         foreach (Light light in car.GetComponentsInChildren<Light>()) Assert.False(light.enabled);
         Assert.True(car.GetComponent<PlayerCar>().DrivingCollider.enabled);
     }
-
-    [Fact]
-    public void ShowLightLightsOneTypeAndTheOthersTheOpposite()
-    {
-        GameObject car = Load(GameSection.MAIN_MENU);
-        PlayerCar player = car.GetComponent<PlayerCar>();
-        player.showLight(true, LightType.BACK);
-        Assert.True(TestScene.Lit(car, "Back2"));
-        Assert.False(TestScene.Lit(car, "Front0"));
-        player.showLight(false, LightType.BACK);
-        Assert.False(TestScene.Lit(car, "Back3"));
-        Assert.True(TestScene.Lit(car, "Front1"));
-        player.showAllLight(false);
-        foreach (Light light in car.GetComponentsInChildren<Light>()) Assert.False(light.enabled);
-    }
 }

@@ -110,6 +110,7 @@ public class TuningTests
         Assert.True(Part("spoiler_none").IsApply && Shown("spoiler_none") && !Shown("spoiler_wing"));
         Host.Press(Host.Find("back"));
         Assert.False(PaintTests.Open("window"));
+        Assert.True(TestScene.Lit(Host.Find("car"), "Front0") && !TestScene.Lit(Host.Find("car"), "Back2"));
     }
 
     [Fact]
@@ -157,5 +158,32 @@ public class TuningTests
         Host.Find("window").GetComponent<TuningWin>().close();
         Host.Press(Host.Find("open"));
         Assert.Equal(4, Host.Find("content").transform.childCount);
+    }
+
+    [Fact]
+    public void ClosingWithNothingSavedTakesTheUnpaidPickOffAndALaterChargeBuysNoPart()
+    {
+        Garage();
+        Pick("spoiler", "spoiler_wing");
+        Host.Find("window").GetComponent<TuningWin>().close();
+        Assert.True(Part("spoiler_none").IsApply && Shown("spoiler_none") && !Shown("spoiler_wing"));
+        Singleton<GameMoneyManager>.Instance.addMoney(300);
+        Singleton<GameMoneyManager>.Instance.purchaseWithMoney(300);
+        Assert.False(Part("spoiler_wing").HasPurchase);
+    }
+
+    [Fact]
+    public void AScrollInTheDecalWindowNarrowsTheViewNotUnderMinZoomAlsoAfterTheWindowClosed()
+    {
+        Garage();
+        Host.Find("window").GetComponent<TuningWin>().close();
+        Host.Find("managers").GetComponent<UICarPaintManager>().switchToPaintCarDecals();
+        Host.Step(3);
+        Input.SetAxis("Mouse ScrollWheel", 1);
+        Host.Step();
+        Assert.Equal(50, Camera.main.fieldOfView, 3);
+        Input.SetAxis("Mouse ScrollWheel", 10);
+        Host.Step();
+        Assert.Equal(30, Camera.main.fieldOfView, 3);
     }
 }
