@@ -9,7 +9,6 @@ namespace UnityStandardAssets.CrossPlatformInput
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static void SetAxis(string name, float value) { axes[name] = value; }
         public static float GetAxisRaw(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
-        public static float GetAxis(string name) { return GetAxisRaw(name); }
     }
 }
 

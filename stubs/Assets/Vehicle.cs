@@ -8,9 +8,7 @@ using UnityStandardAssets.CrossPlatformInput;
 
 public abstract class CarController : MonoBehaviour, IShown
 {
-    public float throttleInput, brakeInput, steerInput, handbrakeInput, clutchInput;
-    public bool startEngineInput;
-    public int targetGear;
+    public float throttleInput, brakeInput;
     public float throttle, brake;
     public bool smoothInput;
     public Drivetrain drivetrain;
@@ -22,7 +20,7 @@ public abstract class CarController : MonoBehaviour, IShown
 
     void FixedUpdate()
     {
-        GetInput(out throttleInput, out brakeInput, out steerInput, out handbrakeInput, out clutchInput, out startEngineInput, out targetGear);
+        GetInput(out throttleInput, out brakeInput, out _, out _, out _, out _, out _);
         throttle = throttleInput;
         brake = brakeInput;
     }

@@ -37,7 +37,7 @@ namespace UnityEngine
         public override int GetHashCode() { return id; }
         public override string ToString() { return name; }
 
-        public static void Destroy(Object obj) { Host.Destroy(obj); }
+        public static void Destroy(Object obj) { Host.Destroy(obj as GameObject); }
         public static T Instantiate<T>(T original) where T : Object { return Host.Instantiate(original); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
@@ -58,8 +58,6 @@ namespace UnityEngine
         bool activeSelfValue = true;
         public string tag = "Untagged";
         public Transform transform { get; private set; }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] componentTypes)
         {
@@ -183,7 +181,6 @@ namespace UnityEngine
         internal bool movedAfterLoad;  // `show` gives the place of what moved after the scene loaded
         public Vector3 localPosition = Vector3.zero;
         public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
 
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
         public int childCount { get { return children.Count; } }
@@ -222,18 +219,12 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
-        public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
-        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-        public Vector3 InverseTransformPoint(Vector3 p)
-        {
-            Vector3 v = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
-            return new Vector3(v.x / s.x, v.y / s.y, v.z / s.z);
-        }
+        public Vector3 TransformPoint(Vector3 p) { return position + rotation * p; }
+        public Vector3 InverseTransformPoint(Vector3 p) { return Quaternion.Inverse(rotation) * (p - position); }
         public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's physics: rigidbodies move by their velocity; colliders are
-// boxes (center and size, rotation ignored); overlaps that begin send OnTriggerEnter or
+// boxes (size about the position, rotation ignored); overlaps that begin send OnTriggerEnter or
 // OnCollisionEnter; SphereCast sweeps a sphere against the boxes.
 using System;
 using System.Collections.Generic;
@@ -7,41 +7,28 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { VelocityChange }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public bool isKinematic;
-        public float mass = 1f;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force / mass * Time.fixedDeltaTime; break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
-        }
+        public void AddForce(Vector3 force, ForceMode mode) { velocity += force; }
     }
 
     public class Collider : Component
     {
         public bool enabled = true;
         public bool isTrigger;
-        public Vector3 center;
         public Vector3 size = Vector3.one;
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
         internal void Bounds(out Vector3 min, out Vector3 max)
         {
-            Vector3 c = transform.TransformPoint(center), s = Vector3.Scale(size, transform.lossyScale) * 0.5f;
-            s = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
-            min = c - s;
-            max = c + s;
+            min = transform.position - size * 0.5f;
+            max = transform.position + size * 0.5f;
         }
     }
 
@@ -110,7 +97,7 @@ namespace UnityEngine
                 if (!Slab(ray, min - r, max + r, out float enter) || enter < 0 || enter > best) continue;
                 Vector3 centre = ray.GetPoint(enter);
                 Vector3 point = new Vector3(Mathf.Clamp(centre.x, min.x, max.x), Mathf.Clamp(centre.y, min.y, max.y), Mathf.Clamp(centre.z, min.z, max.z));
-                hitInfo = new RaycastHit { point = point, distance = enter, collider = c, normal = (centre - point).normalized };
+                hitInfo = new RaycastHit { point = point };
                 best = enter;
                 found = true;
             }

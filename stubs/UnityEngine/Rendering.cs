@@ -36,8 +36,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public string playing;
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { playing = stateName; }
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { }
     }
 
     public class Texture : Object { }
@@ -66,7 +65,6 @@ namespace UnityEngine
         bool instanced;
 
         public Material sharedMaterial { get { return shared.FirstOrDefault(); } set { shared = new[] { value }; instanced = false; } }
-        public Material[] sharedMaterials { get { return shared; } set { shared = value; instanced = false; } }
 
         /// <summary>This renderer's own copies of its materials, made on first use.</summary>
         public Material[] materials
@@ -83,11 +81,7 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
-    public class Light : Behaviour
-    {
-        public Color color = Color.white;
-        public float intensity = 1f;
-    }
+    public class Light : Behaviour { }
 
     public class LensFlare : Behaviour { }
 
@@ -102,10 +96,8 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         internal readonly List<string> played = new List<string>();
         public IList<string> Played { get { return played; } }
-        public void Play() { if (clip) played.Add(clip.name); }
         public void PlayOneShot(AudioClip c) { if (c) played.Add(c.name); }
     }
 }

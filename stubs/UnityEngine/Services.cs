@@ -38,7 +38,7 @@ namespace UnityEngine
 
         static void Write(string key, string value)
         {
-            if (value == null) values.Remove(key); else values[key] = value;
+            values[key] = value;
             Save();
         }
 
@@ -47,19 +47,12 @@ namespace UnityEngine
             if (file != null) File.WriteAllLines(file, values.Select(kv => kv.Key + "=" + kv.Value));
         }
 
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Write(key, null); }
         public static void DeleteAll() { values.Clear(); Save(); }
         public static void SetInt(string key, int value) { Write(key, value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Write(key, value.ToString("R", CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Write(key, value ?? ""); }
         public static int GetInt(string key, int defaultValue = 0)
         {
             return values.TryGetValue(key, out string s) && int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : defaultValue;
-        }
-        public static float GetFloat(string key, float defaultValue = 0)
-        {
-            return values.TryGetValue(key, out string s) && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : defaultValue;
         }
         public static string GetString(string key, string defaultValue = "")
         {
@@ -74,7 +67,7 @@ namespace UnityEngine
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
