@@ -50,25 +50,13 @@ public class TuningManager : MonoBehaviour
 		}
 	}
 
-	void OnEnable ()
-	{
-		GameMoneyManager.moneySpent += moneySpentHandler;
-	}
-
-	void OnDisable ()
-	{
-		GameMoneyManager.moneySpent -= moneySpentHandler;
-	}
-
 	/// <summary>
-	/// Money taken for exactly what is owed pays for the applied parts not yet purchased.
+	/// The applied parts not yet purchased are bought; the tuning pay calls it once the total is taken.
 	/// </summary>
-	void moneySpentHandler (long price)
+	public void buyUnpaidParts ()
 	{
-		if (price > 0 && price == (long)totalToPay ()) {
-			foreach (TuningPart part in unpaidParts ()) {
-				part.buy ();
-			}
+		foreach (TuningPart part in unpaidParts ()) {
+			part.buy ();
 		}
 	}
 

@@ -17,6 +17,7 @@ public class TuningPayBtn : UIBaseButton {
 				Singleton<TuningManager>.Instance.UiManager.reset();
 				Singleton<CameraManager>.Instance.swichtToDecal = true;
 			} else if (Singleton<GameMoneyManager>.Instance.purchaseWithMoney((long)Singleton<TuningManager>.Instance.totalToPay())) {
+				Singleton<TuningManager>.Instance.buyUnpaidParts();
 				Singleton<TuningManager>.Instance.UiManager.showPAy();
 				Singleton<TuningManager>.Instance.saveAllParts(false, false);
 				Singleton<TuningManager>.Instance.initialize();

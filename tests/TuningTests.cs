@@ -161,15 +161,15 @@ public class TuningTests
     }
 
     [Fact]
-    public void ClosingWithNothingSavedTakesTheUnpaidPickOffAndALaterChargeBuysNoPart()
+    public void AChargeOfTheTotalMadeElsewhereBuysNoPartAndClosingWithNothingSavedTakesTheUnpaidPickOff()
     {
         Garage();
         Pick("spoiler", "spoiler_wing");
-        Host.Find("window").GetComponent<TuningWin>().close();
-        Assert.True(Part("spoiler_none").IsApply && Shown("spoiler_none") && !Shown("spoiler_wing"));
         Singleton<GameMoneyManager>.Instance.addMoney(300);
         Singleton<GameMoneyManager>.Instance.purchaseWithMoney(300);
         Assert.False(Part("spoiler_wing").HasPurchase);
+        Host.Find("window").GetComponent<TuningWin>().close();
+        Assert.True(Part("spoiler_none").IsApply && Shown("spoiler_none") && !Shown("spoiler_wing"));
     }
 
     [Fact]
