@@ -8,8 +8,8 @@ public class BillTrigger : MonoBehaviour {
 		bill = GetComponentInParent<Bill> ();
 	}
 	public void OnTriggerEnter(Collider col){
-		// The Player tag is checked on the collider's parent, so the collider needs a parent.
-		if (col.gameObject.transform.parent.tag.Equals ("Player") && bill) {
+		// The Player tag is checked on the collider's parent; a collider with no parent is ignored.
+		if (col.gameObject.transform.parent && col.gameObject.transform.parent.tag.Equals ("Player") && bill) {
 			bill.catchBill ();
 		}
 	}

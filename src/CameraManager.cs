@@ -58,8 +58,10 @@ public class CameraManager : Singleton<CameraManager> {
 
 		// Section may still be NONE here, and Update keeps retrying until it is set.
 		gameSection = Singleton<BaseGameScreenController>.Instance.Section;
-		// This is a static event that can outlive this object, hence the removal in both OnDisable
-		// and OnDestroy.
+	}
+	// This is a static event that can outlive this object, hence the removal in both OnDisable
+	// and OnDestroy, and the subscription again on each OnEnable.
+	private void OnEnable(){
 		CameraSlerpHelper.endSlerping += endSlerpHandler;	
 	}
 	private void OnDisable(){

@@ -6,9 +6,8 @@ public class HiddenBarrierGroup : MonoBehaviour {
 	[SerializeField]
 	List<GameObject> barrierToHidden = new List<GameObject>();
 	private void OnTriggerEnter(Collider other) {
-		// Expects the colliding object to have a parent; only parents tagged Player hide the
-		// barriers.
-		if(other.transform.parent.tag == "Player") {
+		// Only colliders whose parent is tagged Player hide the barriers.
+		if(other.transform.parent && other.transform.parent.tag == "Player") {
 			foreach(GameObject hObject in barrierToHidden) {
 				// Destroyed entries are skipped.
 				if (hObject != null) {
