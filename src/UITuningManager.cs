@@ -79,7 +79,7 @@ public class UITuningManager : UIBaseManager
         this.initialize();
         // The original sprite is only captured once; updateCurrentPartView uses its presence as a
         // gate before swapping the image.
-        if ((bool)this.currrentApplyPartViewContainer && this.currenPartSprite == null)
+        if (this.currrentApplyPartViewContainer && this.currenPartSprite == null)
         {
             this.currenPartSprite = this.currentPartImage.sprite;
         }
@@ -94,7 +94,7 @@ public class UITuningManager : UIBaseManager
     public override void Update()
     {
         base.Update();
-        if ((bool)this.previewTotalAmountText)
+        if (this.previewTotalAmountText)
         {
             this.previewTotalAmountText.text = Singleton<TuningManager>.Instance.totalToPay().ToString();
         }
@@ -112,19 +112,19 @@ public class UITuningManager : UIBaseManager
         base.OnEnable();
         // Subscribed in OnEnable and removed in both OnDisable and OnDestroy, so re-enabling never
         // leaves two handlers on the static event.
-        TuningManager.tunningPartsHasModified += new System.Action(this.updatePreview);
+        TuningManager.tunningPartsHasModified += this.updatePreview;
     }
 
     public override void OnDestroy()
     {
         base.OnDestroy();
-        TuningManager.tunningPartsHasModified -= new System.Action(this.updatePreview);
+        TuningManager.tunningPartsHasModified -= this.updatePreview;
     }
 
     public override void OnDisable()
     {
         base.OnDisable();
-        TuningManager.tunningPartsHasModified -= new System.Action(this.updatePreview);
+        TuningManager.tunningPartsHasModified -= this.updatePreview;
     }
 
     /// <summary>
@@ -253,7 +253,7 @@ public class UITuningManager : UIBaseManager
         {
             TuningPart component = thumb.GetComponent<TuningPart>();
             // Centres on the first thumb of this type whose part info is active.
-            if (!(component.Type != type) && Singleton<TuningManager>.Instance.obtainPartInfo(component.Code).Active)
+            if (component.Type == type && Singleton<TuningManager>.Instance.obtainPartInfo(component.Code).Active)
             {
                 center.CenterOnItem(thumb.GetComponent<RectTransform>());
                 break;
@@ -269,7 +269,7 @@ public class UITuningManager : UIBaseManager
 
     public void showScrollContent(bool show = true)
     {
-        if ((bool)this.ScrollContentWindows)
+        if (this.ScrollContentWindows)
         {
             this.ScrollContentWindows.gameObject.SetActive(show);
         }
@@ -293,12 +293,12 @@ public class UITuningManager : UIBaseManager
     /// </summary>
     public void ShowPicker()
     {
-        if ((bool)this.pickerWin)
+        if (this.pickerWin)
         {
             // Listeners are removed first so repeated opens never stack colour handlers.
             this.picker.onValueChanged.RemoveAllListeners();
             this.addListenerToPicker();
-            if ((bool)Singleton<TuningManager>.Instance.CurrentPart.transform.GetChild(0).GetComponentInChildren<MeshRenderer>())
+            if (Singleton<TuningManager>.Instance.CurrentPart.transform.GetChild(0).GetComponentInChildren<MeshRenderer>())
             {
                 // With a mesh the picker starts on the part's colour; without one it falls back to
                 // grey.
@@ -341,7 +341,7 @@ public class UITuningManager : UIBaseManager
     {
         // All views must exist and an original sprite must have been captured; showPreview runs
         // either way.
-        if ((bool)tp && (bool)this.currrentApplyPartViewContainer && (bool)this.currentPartText && (bool)this.currenPartSprite)
+        if (tp && this.currrentApplyPartViewContainer && this.currentPartText && this.currenPartSprite)
         {
             this.currentPartImage.sprite = tp.Thumb;
             this.currentPartText.text = tp.Code;
@@ -352,7 +352,7 @@ public class UITuningManager : UIBaseManager
     public void showNotEnoughMoney()
     {
         this.closeAllPopups();
-        if ((bool)this.popupNotEnoughMoney)
+        if (this.popupNotEnoughMoney)
         {
             base.open(this.popupNotEnoughMoney, true, true, false);
         }
@@ -361,7 +361,7 @@ public class UITuningManager : UIBaseManager
     public void showPartFreeAplies()
     {
         this.closeAllPopups();
-        if ((bool)this.popupPartFreeAplies)
+        if (this.popupPartFreeAplies)
         {
             base.open(this.popupPartFreeAplies, true, true, false);
         }
@@ -370,7 +370,7 @@ public class UITuningManager : UIBaseManager
     public void showPartPurchasedAplies()
     {
         this.closeAllPopups();
-        if ((bool)this.popupPartPurchasedAplies)
+        if (this.popupPartPurchasedAplies)
         {
             base.open(this.popupPartPurchasedAplies, true, true, false);
         }
@@ -379,7 +379,7 @@ public class UITuningManager : UIBaseManager
     public void showPAy()
     {
         this.closeAllPopups();
-        if ((bool)this.popupPay)
+        if (this.popupPay)
         {
             base.open(this.popupPay, true, true, false);
         }
@@ -388,7 +388,7 @@ public class UITuningManager : UIBaseManager
     public void showBackLossApliesPart()
     {
         this.closeAllPopups();
-        if ((bool)this.popupBackLossApliesPart)
+        if (this.popupBackLossApliesPart)
         {
             base.open(this.popupBackLossApliesPart, true, true, false);
         }
@@ -412,16 +412,15 @@ public class UITuningManager : UIBaseManager
     /// </summary>
     public void updatePreview()
     {
-        if ((bool)this.previewPriceText)
+        if (this.previewPriceText)
         {
-            Text text = this.previewPriceText;
             float price = Singleton<TuningManager>.Instance.CurrentPart.Price;
             // A purchased part shows a price of 0; otherwise its full price, e.g. 250 stays 250.
-            text.text = string.Concat(price * (Singleton<TuningManager>.Instance.CurrentPart.HasPurchase ? 0 : 1));
-            if ((bool)this.previewPriceText.transform.parent.parent.GetComponentInChildren<UnityEngine.UI.Button>())
+            this.previewPriceText.text = (price * (Singleton<TuningManager>.Instance.CurrentPart.HasPurchase ? 0 : 1)).ToString();
+            if (this.previewPriceText.transform.parent.parent.GetComponentInChildren<Button>())
             {
                 // The apply button is disabled while the current part is already applied.
-                this.previewPriceText.transform.parent.parent.GetComponentInChildren<UnityEngine.UI.Button>().interactable = !Singleton<TuningManager>.Instance.CurrentPart.IsApply;
+                this.previewPriceText.transform.parent.parent.GetComponentInChildren<Button>().interactable = !Singleton<TuningManager>.Instance.CurrentPart.IsApply;
             }
         }
         this.showPreview(true);
