@@ -5,8 +5,8 @@ public class BtnPaintCar : UIBaseButton
 	protected override void doPress ()
 	{
 		base.doPress ();
-		// Painting costs a fixed 500; which popup opens depends on whether that purchase succeeds.
-		if (Singleton<GameMoneyManager>.Instance.purchaseWithMoney (500)) {
+		// Painting costs a fixed PAINT_CAR_PRICE; which popup opens depends on whether that purchase succeeds.
+		if (Singleton<GameMoneyManager>.Instance.purchaseWithMoney (CDSettings.PAINT_CAR_PRICE)) {
 			Singleton<CarPaintManager> .Instance .UiCarPaintManager .purchaseCarPaint ();
 		} else {
 			Singleton<CarPaintManager> .Instance .UiCarPaintManager .notEnoughMoney ();

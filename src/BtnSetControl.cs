@@ -16,7 +16,7 @@ public class BtnSetControl : UIBaseButton
     {
         base.doPress();
         // Saved as the enum's integer, so reordering ControlType remaps existing saved choices.
-        PlayerPrefs.SetInt("pp_selected_control", (int)control);
+        PlayerPrefs.SetInt(CDSettings.PP_SELECTED_CONTROL, (int)control);
         win.setControl(this);
     }
 
@@ -26,13 +26,11 @@ public class BtnSetControl : UIBaseButton
         Color c = selected.color;
         if (sel)
         {
-            Color n = new Color(c.r, c.g, c.b, 1);
-            selected.color = n;
+            selected.color = new Color(c.r, c.g, c.b, 1);
         }
         else
         {
-            Color n = new Color(c.r, c.g, c.b, 0);
-            selected.color = n;
+            selected.color = new Color(c.r, c.g, c.b, 0);
         }
     }
 }

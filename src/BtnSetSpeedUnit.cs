@@ -16,7 +16,7 @@ public class BtnSetSpeedUnit : UIBaseButton
     {
         base.doPress();
         // Stored as the enum's integer, so reordering SpeedUnit remaps saved preferences.
-        PlayerPrefs.SetInt("pp_speed_unit", (int)unit);
+        PlayerPrefs.SetInt(CDSettings.PP_SELECTED_SPEED_UNIT, (int)unit);
         win.setSpeedUnitButton(this);
     }
 
@@ -26,13 +26,11 @@ public class BtnSetSpeedUnit : UIBaseButton
         Color c = selected.color;
         if (sel)
         {
-            Color n = new Color(c.r, c.g, c.b, 1);
-            selected.color = n;
+            selected.color = new Color(c.r, c.g, c.b, 1);
         }
         else
         {
-            Color n = new Color(c.r, c.g, c.b, 0);
-            selected.color = n;
+            selected.color = new Color(c.r, c.g, c.b, 0);
         }
     }
 }

@@ -352,9 +352,8 @@ public class CameraManager : Singleton<CameraManager> {
 			cso.resetTo (transformInDecalWindows);
 		}
 
-		if (Singleton<VynilManager>.Instance.IsTouchControlsEnabled) {
-		} else {
-							Singleton<VynilManager>.Instance.UICarVynilManager.enaableOrbitCam();
+		if (!Singleton<VynilManager>.Instance.IsTouchControlsEnabled) {
+			Singleton<VynilManager>.Instance.UICarVynilManager.enaableOrbitCam();
 		}
 	
 	}

@@ -46,7 +46,7 @@ public class CarPaintWin : UIBaseWindow
 			Singleton<CarPaintManager>.Instance.UiCarPaintManager.assignInitialColor ();
 			Singleton<VynilManager>.Instance.ChangeShader = false;
 			// Remembers whether the selected object starts matte (isMatte above zero).
-			Singleton<VynilManager>.Instance.IsMatteDefault = Singleton<VynilManager>.Instance.SkinnableObjSelected.isMatte () > 0f ? true : false;
+			Singleton<VynilManager>.Instance.IsMatteDefault = Singleton<VynilManager>.Instance.SkinnableObjSelected.isMatte () > 0f;
         }
 	}
 	

@@ -9,8 +9,7 @@ public class ItemBase : MonoBehaviour
 	/// </summary>
 	public void AlignToTerrain()
 	{
-		Vector3 v3FromPos = new Vector3(0, -1, 0);
-		CastToCollider(transform.position, v3FromPos, 0, 0);
+		CastToCollider(transform.position, Vector3.down, 0, 0);
 	}
 	
 	public void CastToCollider(Vector3 fromPos, Vector3 forward, float minDistance, float maxDistance)

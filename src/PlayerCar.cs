@@ -105,12 +105,12 @@ public class PlayerCar : MonoBehaviour
 		foreach (MonoBehaviour monobehaviour in scripts) {
 
 			// Scripts are disabled only in the configured section and re-enabled everywhere else.
-			monobehaviour.enabled = currentSection == section ? false : true;
+			monobehaviour.enabled = currentSection != section;
 		}
 		// Includes inactive wheels.
 		Wheel[] wheels = GetComponentsInChildren<Wheel> (true);
 		foreach (Wheel wheel in wheels) {
-			wheel.enabled = currentSection == section ? false : true;
+			wheel.enabled = currentSection != section;
 		}
 	}
 
