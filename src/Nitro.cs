@@ -149,7 +149,7 @@ public class Nitro : MonoBehaviour
 	/// Returns true when the car is fast enough to boost; the gauge uses this to decide whether it
 	/// is interactable.
 	/// </summary>
-	public bool getCantEnableSlider ()
+	public bool getCanEnableSlider ()
 	{
 		float kmh = Mathf.Abs (drive.velo) * 3.6f;
 		return kmh >= (inRace ? minVelocityToActiveNitroInRace : minVelocityToActiveNitroInOpenWorld);

@@ -23,7 +23,7 @@ public class NitroSlider : MonoBehaviour
 		initNitro ();
 		showNitroLevel ();
 		if (slider && playerNitro) {
-			slider.interactable = playerNitro.getCantEnableSlider ();
+			slider.interactable = playerNitro.getCanEnableSlider ();
 		}
 	}
 	#endregion
