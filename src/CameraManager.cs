@@ -103,7 +103,7 @@ public class CameraManager : Singleton<CameraManager> {
 			if (!cameraSlerp.IsLerping) {
 				
 				StartLerping(maskTransform.position, maskTransform.rotation,()=>{
-					emptyFunct();
+					clearSwitchFlags();
 				});
 			}
 
@@ -114,7 +114,7 @@ public class CameraManager : Singleton<CameraManager> {
 
 			if (!cameraSlerp.IsLerping) {
 				StartLerping(roofTransform.position, roofTransform.rotation,()=>{
-					emptyFunct();
+					clearSwitchFlags();
 				});
 			}
 		} else if (swichtToSpoiler) {
@@ -123,7 +123,7 @@ public class CameraManager : Singleton<CameraManager> {
 			}
 			if (!cameraSlerp.IsLerping) {
 				StartLerping(spoilerTransform.position, spoilerTransform.rotation,()=>{
-					emptyFunct();
+					clearSwitchFlags();
 				});
 			}
 		} else if (swichtToDecal) {
@@ -368,7 +368,7 @@ public class CameraManager : Singleton<CameraManager> {
 	/// This is the completion callback for the mask, roof and spoiler glides. It clears every
 	/// switch flag so Update does not start another glide.
 	/// </summary>
-	public void emptyFunct(){
+	public void clearSwitchFlags(){
 		swichtToSpoiler=false;swichtToRoof=false;swichtToMAsk=false;isInDecalPosition=false;swichtToDecal=false;swichtToMain=false;resetDecalsCameras=false;
 	}
 }
