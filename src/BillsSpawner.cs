@@ -66,7 +66,7 @@ public class BillsSpawner : Singleton<BillsSpawner>
     {
         if (userAServer)
         {
-            StartCoroutine(initTimeFormServer());
+            StartCoroutine(initTimeFromServer());
         }
         else
         {
@@ -77,7 +77,7 @@ public class BillsSpawner : Singleton<BillsSpawner>
         StartCoroutine(checkForFirstSpawnAtStart());
     }
 
-    private IEnumerator initTimeFormServer()
+    private IEnumerator initTimeFromServer()
     {
         CoroutineWithData cd = new CoroutineWithData(this, TimeUtils.getDateTimeFromServer(serverURL));
         yield return cd.coroutine;
@@ -99,7 +99,7 @@ public class BillsSpawner : Singleton<BillsSpawner>
             {
                 yield return new WaitForSeconds(5);
             }
-            StartCoroutine(initTimeFormServer());
+            StartCoroutine(initTimeFromServer());
         }
     }
 

@@ -16,7 +16,7 @@ public class CarCamerasController : MonoBehaviour
 		customCarDistance = distance;
 	}
 
-	public void setCustomCameraMultiplicartor (float multiplicator)
+	public void setCustomCameraMultiplicator (float multiplicator)
 	{
 		customCameraMultiplicator = multiplicator;
 	}

@@ -8,12 +8,12 @@ public class CarDecalWin : CarPaintWin
 	/// </summary>
 	public override void doSomeThingWhenOpen ()
 	{
-		Singleton<VynilManager>.Instance.disableTouchCOntrols ();
+		Singleton<VynilManager>.Instance.disableTouchControls ();
 	}
 	
 	public override void doSomeThingWhenClose ()
 	{
-		Singleton<VynilManager>.Instance.enableTouchCOntrols ();
+		Singleton<VynilManager>.Instance.enableTouchControls ();
 	}
 	
 	

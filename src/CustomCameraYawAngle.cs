@@ -95,7 +95,7 @@ public class CustomCameraYawAngle : MonoBehaviour
         // The default multiplier is 1.1. A zero or negative value is not sent.
         if (customDistanceMultiplator > 0)
         {
-            Singleton<CarCamerasController>.Instance.setCustomCameraMultiplicartor(customDistanceMultiplator);
+            Singleton<CarCamerasController>.Instance.setCustomCameraMultiplicator(customDistanceMultiplator);
         }
     }
 }

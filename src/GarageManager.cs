@@ -19,6 +19,6 @@ public class GarageManager : MonoBehaviour
 		PlayerCar car = Singleton<CurrentPlayerSelector>.Instance.Selected.GetComponent<PlayerCar> ();
 		car.enableDrivingColliderDisablePerfect ();
 		car.showLight (true, LightType.BACK);
-		Singleton<StopCarControllerInitializer>.Instance.diasbledStopController (true);
+		Singleton<StopCarControllerInitializer>.Instance.disabledStopController (true);
 	}
 }

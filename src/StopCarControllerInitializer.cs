@@ -11,7 +11,7 @@ public class StopCarControllerInitializer : Singleton<StopCarControllerInitializ
 
     public void Awake()
     {
-        inititializerVars();
+        initializeVars();
         if (GetComponent<StopCarController>())
         {
             // This stays off after load until enabledStopController switches it on.
@@ -24,9 +24,9 @@ public class StopCarControllerInitializer : Singleton<StopCarControllerInitializ
     {
         // The components are fetched again if any reference is missing, such as when this is
         // called before Awake.
-        if (isVarsnull())
+        if (isVarsNull())
         {
-            inititializerVars();
+            initializeVars();
         }
 
         CarController[] carControllers = GetComponents<CarController>();
@@ -73,7 +73,7 @@ public class StopCarControllerInitializer : Singleton<StopCarControllerInitializ
 
     /// <summary>
     /// This uses drivetrain without reloading it, so Awake must have run first. The body stays
-    /// kinematic until diasbledStopController clears it.
+    /// kinematic until disabledStopController clears it.
     /// </summary>
     public void enabledStopControllerRacing(Vector3 posIni, Quaternion rotIni, bool brake = false)
     {
@@ -96,7 +96,7 @@ public class StopCarControllerInitializer : Singleton<StopCarControllerInitializ
         }
     }
 
-    void inititializerVars()
+    void initializeVars()
     {
         carDynamics = GetComponent<CarDynamics>();
         unityCarController = GetComponent<StopCarController>();
@@ -105,7 +105,7 @@ public class StopCarControllerInitializer : Singleton<StopCarControllerInitializ
         soundController = GetComponent<SoundController>();
     }
 
-    bool isVarsnull()
+    bool isVarsNull()
     {
         return carDynamics == null || unityCarController == null || drivetrain == null || unityCarController == null || soundController == null;
     }
@@ -114,11 +114,11 @@ public class StopCarControllerInitializer : Singleton<StopCarControllerInitializ
     /// This restores mobile control and the automatic gearbox. A garage release starts in gear 1,
     /// and any other release starts in gear 2.
     /// </summary>
-    public void diasbledStopController(bool garage = false)
+    public void disabledStopController(bool garage = false)
     {
-        if (isVarsnull())
+        if (isVarsNull())
         {
-            inititializerVars();
+            initializeVars();
         }
 
         CarController[] carControllers = GetComponents<CarController>();

@@ -11,7 +11,7 @@ public class TuningManager : MonoBehaviour
 {
 	const string PP_TUNING_PARTS = "pp_tuning_parts_";
 
-	public static event Action tunningPartsHasModified = delegate {};
+	public static event Action tuningPartsHasModified = delegate {};
 
 	[SerializeField]
 	UITuningManager uiManager;
@@ -134,7 +134,7 @@ public class TuningManager : MonoBehaviour
 			p.Active = p == carPart;
 			showPart (p, p.Active);
 		}
-		tunningPartsHasModified ();
+		tuningPartsHasModified ();
 	}
 
 	public void applyCurrentPart ()
@@ -148,7 +148,7 @@ public class TuningManager : MonoBehaviour
 		foreach (TuningPart p in TuningParts.Where (p => p.Type == carPart.Type)) {
 			p.IsApply = p == carPart;
 		}
-		tunningPartsHasModified ();
+		tuningPartsHasModified ();
 	}
 
 	/// <summary>

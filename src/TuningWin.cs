@@ -18,7 +18,7 @@ public class TuningWin : UIBaseWindow
 		Singleton<TuningManager>.Instance.UiManager.reset();
 		base.doSomeThingWhenOpen();
 		Singleton<CameraManager>.Instance.swichtToDecal = true;
-		showLigth(false, true);
+		showLight(false, true);
 		// The original zoom is captured once, on first open, so later opens cannot overwrite it
 		// with minZoom.
 		if (oriZoom == 0) {
@@ -34,7 +34,7 @@ public class TuningWin : UIBaseWindow
 		Singleton<TuningManager>.Instance.UiManager.reset();
 		Singleton<CameraManager>.Instance.swichtToMain = true;
 		base.doSomeThingWhenClose();
-		showLigth(true, false);
+		showLight(true, false);
 		// Restores the zoom captured on the first open; a close before any open leaves it alone.
 		if (oriZoom != 0) {
 			Singleton<CameraManager>.Instance.PinchCamera.MinZoom = oriZoom;
@@ -45,7 +45,7 @@ public class TuningWin : UIBaseWindow
 	/// On open, all car lights are set from show; on close, the lights for the current menu or game
 	/// section are switched on.
 	/// </summary>
-	private void showLigth(bool show = true, bool isOpen = true) {
+	private void showLight(bool show = true, bool isOpen = true) {
 		SelectedPlayerOrder so = Singleton<CurrentPlayerSelector>.Instance.Selected;
 		GameSection section = Singleton<BaseGameScreenController>.Instance.Section;
 		if (so && so.GetComponent<PlayerCar>()) {

@@ -112,19 +112,19 @@ public class UITuningManager : UIBaseManager
         base.OnEnable();
         // Subscribed in OnEnable and removed in both OnDisable and OnDestroy, so re-enabling never
         // leaves two handlers on the static event.
-        TuningManager.tunningPartsHasModified += this.updatePreview;
+        TuningManager.tuningPartsHasModified += this.updatePreview;
     }
 
     public override void OnDestroy()
     {
         base.OnDestroy();
-        TuningManager.tunningPartsHasModified -= this.updatePreview;
+        TuningManager.tuningPartsHasModified -= this.updatePreview;
     }
 
     public override void OnDisable()
     {
         base.OnDisable();
-        TuningManager.tunningPartsHasModified -= this.updatePreview;
+        TuningManager.tuningPartsHasModified -= this.updatePreview;
     }
 
     /// <summary>

@@ -40,12 +40,12 @@ public class VynilManager : MonoBehaviour
 		}
 	}
 
-	public void enableTouchCOntrols ()
+	public void enableTouchControls ()
 	{
 		isTouchControlsEnabled = true;
 	}
 
-	public void disableTouchCOntrols ()
+	public void disableTouchControls ()
 	{
 		isTouchControlsEnabled = false;
 	}

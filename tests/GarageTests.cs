@@ -110,7 +110,7 @@ public class GarageTests
     {
         GameObject car = HeldCar();
         CrossPlatformInputManager.SetAxis("Throttle", 1);
-        car.GetComponent<StopCarControllerInitializer>().diasbledStopController();
+        car.GetComponent<StopCarControllerInitializer>().disabledStopController();
         Assert.Equal(2, car.GetComponent<Drivetrain>().gear);
         Assert.Equal(1, CrossPlatformInputManager.GetAxisRaw("Throttle"));
     }
